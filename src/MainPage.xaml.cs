@@ -462,8 +462,8 @@ namespace ZensaTor
 				if(PickedImage != Images.ElementAt(index))
 				{
 					PickedImage = Images.ElementAt(index);
-					LimitCameraWithinRange();
 				}
+				LimitCameraWithinRange();
 				
 				Unblend();
 			}
