@@ -29,6 +29,7 @@ namespace Emulator
 
 		readonly FrameworkElement page;
 		Canvas Viewport => (Canvas)page.FindName("Viewport");
+		Canvas UserPanel => (Canvas)page.FindName("UserPanel");
 		StackPanel Menu => (StackPanel)page.FindName("ImagesMenuStack");
 		Button SensorButton => (Button)page.FindName("SensorButton");
 
@@ -73,10 +74,10 @@ namespace Emulator
 					Viewport.Lift(new Point(n[0], n[1]));
 					break;
 				case "pinch":
-					((UIElement)page.FindName("UserPanel")).Pinch(n[0]);
+					UserPanel.Pinch(n[0]);
 					break;
 				case "pinchend":
-					((UIElement)page.FindName("UserPanel")).EndPinch();
+					UserPanel.EndPinch();
 					break;
 				case "thumb":
 					if(n[0] < 0 || n[0] >= Menu.Children.Count)
