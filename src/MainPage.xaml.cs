@@ -136,9 +136,7 @@ namespace ZensaTor
 			if(ReadyToRender)
 			{
 				Matrix3D cameraLookAtTransform 	= ObderioFunctions.lookAtMatrix(0,0,-1, 0,0,0);
-				// Width and Height are cast to int before dividing, so the aspect ratio passed is
-				// the integer 800/391 = 2.
-				Matrix3D pers 					= ObderioFunctions.perspectiveFieldOfViewMatrix(ObderioFunctions.Degree2Radians(FieldOfView), (int)Viewport.Width/(int)Viewport.Height, 1, 1000);
+				Matrix3D pers 					= ObderioFunctions.perspectiveFieldOfViewMatrix(ObderioFunctions.Degree2Radians(FieldOfView), Viewport.Width/Viewport.Height, 1, 1000);
 				Matrix3D vptrMatrix			 	= ObderioFunctions.viewportTransformationMatrix((int)Viewport.Width, (int)Viewport.Height);
 				
 				cameraLookAtTransform *= ObderioFunctions.rotationYMatrix(CameraAngleX);
@@ -337,7 +335,8 @@ namespace ZensaTor
 				// tilting only. It is turned back on when the sensor stops.
 				PhoneApplicationService.Current.UserIdleDetectionMode = IdleDetectionMode.Disabled;
 				accelerometer = new Microsoft.Devices.Sensors.Accelerometer();
-				accelerometer.ReadingChanged += new EventHandler<AccelerometerReadingEventArgs>(accelerometer_ReadingChanged);
+				// Readings come on a worker thread; the handler runs on the UI thread, beside Draw
+				accelerometer.ReadingChanged += (s,reading) => Dispatcher.BeginInvoke(() => accelerometer_ReadingChanged(s,reading));
 			
 				try
 				{
@@ -359,6 +358,7 @@ namespace ZensaTor
 				try
 				{
 					accelerometer.Stop();
+					accelerometer.Dispose();
 					accelerometer = null;
 					SensorButton.Content = "Start sensor ▼";
 				}

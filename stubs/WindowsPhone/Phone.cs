@@ -54,7 +54,7 @@ namespace Microsoft.Devices.Sensors
 		public double Z { get; init; }
 	}
 
-	public class Accelerometer
+	public class Accelerometer : IDisposable
 	{
 		static readonly List<Accelerometer> started = new List<Accelerometer>();
 
@@ -62,6 +62,7 @@ namespace Microsoft.Devices.Sensors
 
 		public void Start() => started.Add(this);
 		public void Stop() => started.Remove(this);
+		public void Dispose() => started.Remove(this);
 
 		// Hook: one reading, handed to each started accelerometer
 		public static void Read(double x, double y, double z)
