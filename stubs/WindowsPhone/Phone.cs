@@ -62,7 +62,7 @@ namespace Microsoft.Devices.Sensors
 
 		public void Start() => started.Add(this);
 		public void Stop() => started.Remove(this);
-		public void Dispose() => started.Remove(this);
+		public void Dispose() => Stop();
 
 		// Hook: one reading, handed to each started accelerometer
 		public static void Read(double x, double y, double z)
