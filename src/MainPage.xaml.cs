@@ -137,7 +137,7 @@ namespace ZensaTor
 			{
 				Matrix3D cameraLookAtTransform 	= ObderioFunctions.lookAtMatrix(0,0,-1, 0,0,0);
 				Matrix3D pers 					= ObderioFunctions.perspectiveFieldOfViewMatrix(ObderioFunctions.Degree2Radians(FieldOfView), Viewport.Width/Viewport.Height, 1, 1000);
-				Matrix3D vptrMatrix			 	= ObderioFunctions.viewportTransformationMatrix((int)Viewport.Width, (int)Viewport.Height);
+				Matrix3D vptrMatrix			 	= ObderioFunctions.viewportTransformationMatrix(Viewport.Width, Viewport.Height);
 				
 				cameraLookAtTransform *= ObderioFunctions.rotationYMatrix(CameraAngleX);
 				cameraLookAtTransform *= ObderioFunctions.rotationXMatrix(CameraAngleY);
