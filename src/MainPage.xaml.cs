@@ -51,7 +51,7 @@ namespace ZensaTor
         } 
 
 		private List<myImage> Images;
-		private int Count = 3;
+		private int LastImageIndex = 3;
 		private myImage PickedImage;
 		private int ViewRadius = 565;
 		private bool ReadyToRender = true;
@@ -87,11 +87,11 @@ namespace ZensaTor
 		private void SetupImages()
 		{
 			//Generate movie frames
-			Count = 3;
-			// Count is the last index, not the number of images: with Count = 3 the loop loads
-			// 0.JPG through 3.JPG, four images. Every loop over Images uses <= Count, and the
-			// hard-coded rotations below address indices 0 to 3.
-			for(int i = 0; i <= Count; i++)
+			LastImageIndex = 3;
+			// With LastImageIndex = 3 the loop loads 0.JPG through 3.JPG, four images. Every loop
+			// over Images uses <= LastImageIndex, and the hard-coded rotations below address
+			// indices 0 to 3.
+			for(int i = 0; i <= LastImageIndex; i++)
 			{
 				Image image = new Image();
 				image.Source = new BitmapImage(new Uri(String.Format("Images/{0}.JPG", i), UriKind.Relative));
@@ -200,7 +200,7 @@ namespace ZensaTor
 					}
 				#endregion
 				
-				for(int i = 0; i <= Count; i++)
+				for(int i = 0; i <= LastImageIndex; i++)
 				{
 					var item = Images.ElementAt(i);
 					// The delta is zero when the camera angle is the negative of the image
@@ -254,7 +254,7 @@ namespace ZensaTor
 		//Called whenever the RotateX/.../Scale fields are changed
         private void UpdateImageMatrices()
         {
-            for(int i = 0; i <= Count; i++)
+            for(int i = 0; i <= LastImageIndex; i++)
             {
                 var value = Images.ElementAt(i);
 
