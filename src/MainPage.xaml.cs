@@ -69,7 +69,7 @@ namespace ZensaTor
 		private double CameraAngleY = 0.0f;
 		private double FieldOfView = 60;
 		
-		private int TotalPixelsTraversed = 0;
+		private int DragMoveCount = 0;
 		private double TargetCameraAngleX = 0.0f;
 		private double TargetCameraAngleY = 0.0f;
 		private double TargetFieldOfView = 60;
@@ -161,7 +161,7 @@ namespace ZensaTor
 				#region 'CameraAngleX' and 'CameraAngleY' Camera Motion...
 					// Easing toward the target angles only runs during the first 15 move events of
 					// a drag. After that, CameraDragMove writes the angles directly.
-					if(ViewportIsCaptured && !sensorOn && (TotalPixelsTraversed < 15))
+					if(ViewportIsCaptured && !sensorOn && (DragMoveCount < 15))
 					{
 						double camXDelta = TargetCameraAngleX - CameraAngleX;
 						double camYDelta = TargetCameraAngleY - CameraAngleY;
@@ -554,9 +554,8 @@ namespace ZensaTor
 			{
 				if(ViewportIsCaptured)
 				{
-					// TotalPixelsTraversed counts move events, not pixels. The first 15 only set
-					// targets that Draw eases toward.
-					if(TotalPixelsTraversed <= 15)  //We only want to update the TargetCameraAngleX on the FIRST 15 pixels dragged. This allows us to continue dragging without the image jumping back.
+					// The first 15 move events only set targets that Draw eases toward.
+					if(DragMoveCount <= 15)  //We only want to update the TargetCameraAngleX on the FIRST 15 pixels dragged. This allows us to continue dragging without the image jumping back.
 					{
 						if(CameraAngleY <= 0.785 && CameraAngleY >= -0.785)
 						{
@@ -564,7 +563,7 @@ namespace ZensaTor
 							TargetCameraAngleY = CameraAngleY + (e.GetPosition(this).Y - clickedViewportYPosition) * TargetCameraAngleMoveRate;
 						}
 						
-						if(TotalPixelsTraversed == 15)  //If we FINALLY drag 15 pixels of the image, we want to move with the image as the finger drags. To move the image with the finger perfectly, we use X' = X*f(V) and Y' = Y*f(V), where X'/Y' are the delta image/delta finger position
+						if(DragMoveCount == 15)  //If we FINALLY drag 15 pixels of the image, we want to move with the image as the finger drags. To move the image with the finger perfectly, we use X' = X*f(V) and Y' = Y*f(V), where X'/Y' are the delta image/delta finger position
 						{
 							currentCameraXPosition = CameraAngleX;
 							currentCameraYPosition = CameraAngleY;
@@ -600,8 +599,8 @@ namespace ZensaTor
 							CameraAngleY = -0.785;
 						}
 						
-						//Record the position on where the finger moved to. We also handle odd/even TotalPixelsTraversed numbers to help us give a correct drag bit of code in CameraDragUp
-						if(TotalPixelsTraversed % 2 == 0)
+						//Record the position on where the finger moved to. We also handle odd/even DragMoveCount numbers to help us give a correct drag bit of code in CameraDragUp
+						if(DragMoveCount % 2 == 0)
 						{
 							clickedViewportXPosition_even = e.GetPosition(this).X;
 							clickedViewportYPosition_even = e.GetPosition(this).Y;
@@ -613,7 +612,7 @@ namespace ZensaTor
 						}
 					}
 					
-					TotalPixelsTraversed++;
+					DragMoveCount++;
 				}
 			}
         }
@@ -624,7 +623,7 @@ namespace ZensaTor
 			{
 				Viewport.ReleaseMouseCapture();
 				
-				if(TotalPixelsTraversed > 15)
+				if(DragMoveCount > 15)
 				{
 					// At FoV 60 the fling rate is 0.0072 rad per pixel, larger than the drag rate,
 					// so a flick carries on past the release point.
@@ -632,7 +631,7 @@ namespace ZensaTor
 					
 					if(CameraAngleY <= 0.785 && CameraAngleY >= -0.785)
 					{
-						if(TotalPixelsTraversed % 2 == 0)
+						if(DragMoveCount % 2 == 0)
 						{
 							TargetCameraAngleX = CameraAngleX + (e.GetPosition(this).X - clickedViewportXPosition_even) * tempMultRate;
 							TargetCameraAngleY = CameraAngleY + (e.GetPosition(this).Y - clickedViewportYPosition_even) * tempMultRate;
@@ -646,7 +645,7 @@ namespace ZensaTor
 				}
 				
 				// The reset makes the next press start again in the eased phase.
-				TotalPixelsTraversed = 0;
+				DragMoveCount = 0;
 			}
         }
         
