@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	// The page's jobs, through App and the page as the emulator starts them. One class, so that the
+	// What the page does, through App and the page as the emulator starts them. One class, so that the
 	// phone's shared state is used by one test at a time.
 	public class PageTests
 	{

@@ -1,5 +1,5 @@
-// Does the phone's part for the app: starts it from its manifest, delivers the commands of
-// shared/DESIGN.md to the page through the stand-in's hooks, and reads the screen back.
+// Does the phone's part for the app: starts it from its manifest, delivers the commands that the
+// README lists to the page through the stand-in's hooks, and reads the screen back.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
